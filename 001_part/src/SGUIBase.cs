@@ -146,6 +146,63 @@ public class SGUIBase : MonoBehaviour
 	{
 	}
 
+	public virtual void Update()
+	{
+	}
+
+	public virtual void SetTest(string s)
+	{
+	}
+
+	public virtual SGUIBase AddItem(SGUIBase item)
+	{
+		return null;
+	}
+
+	public virtual SGUIBase AddItem(SGUIBase item, bool isInit)
+	{
+		return null;
+	}
+
+	public virtual void RemoveItem(SGUIBase item)
+	{
+	}
+
+	public virtual SGUIBase SelectItem(int i)
+	{
+		return null;
+	}
+
+	public virtual void Clear()
+	{
+	}
+
+	public virtual int GetLength()
+	{
+		return 0;
+	}
+
+	public virtual void Sort()
+	{
+	}
+
+	public virtual System.Collections.IEnumerator _Sort()
+	{
+		yield break;
+	}
+
+	public virtual void MSG(string str)
+	{
+	}
+
+	public virtual void OnChangeLanguage()
+	{
+	}
+
+	public virtual void Play(string str)
+	{
+	}
+
 	public virtual void SetColor(Color color)
 	{
 	}

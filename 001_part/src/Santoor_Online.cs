@@ -23,7 +23,7 @@ public class Santoor_Online : UnityEngine.MonoBehaviour
 	
 	public Lable_SGUI PleaseWait;
 	
-	public Santoor_recorder recorder;
+	public KorgRecorder recorder;
 	
 	public UnityEngine.GameObject page_best;
 	public UnityEngine.GameObject page_new;
@@ -71,7 +71,7 @@ public class Santoor_Online : UnityEngine.MonoBehaviour
 	 public virtual void OnShowPage()
 	 {
 		 isShowPage = true;
-		if( Santoor_recorder.P != null )   Santoor_recorder.P.SetActiveDownPlayer(false);
+		if( KorgRecorder.P != null )   KorgRecorder.P.SetActiveDownPlayer(false);
 	 }
 	 
 	 public virtual void OnHidePage()

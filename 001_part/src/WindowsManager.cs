@@ -84,6 +84,10 @@ public class WindowsManager : MonoBehaviour {
 									KorgRecorder.P.Close();
 								mainManager.P.CloseLeftPanel();
 								Show("ContactUs");
+						} else if (str == "Kook") {
+								mainManager.P.CloseLeftPanel();
+								Show("Kook");
+								mainManager.P._cp_Kook.Set();
 						}
 				}
 		}
