@@ -201,6 +201,7 @@ public static class Scenes
 		Look("Head", world, 0, 5).AddComponent<head>().idleWeight = 1;
 		GameObject bird = Obj("Bird", world, -10, 10);
 		bird.AddComponent<AudioSource>().clip = Clip("bird_song");
+		bird.audio.Play(); // the scene's source plays on awake
 		bird.AddComponent<sampleAudio>();
 		var ambient = Obj("Ambient", world).AddComponent<AudioSource>();
 		ambient.clip = Clip("ambient_night", 4);

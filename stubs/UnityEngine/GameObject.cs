@@ -169,7 +169,8 @@ namespace UnityEngine
 			{
 				return 0;
 			}
-			foreach (Component c in components.ToList())
+			// Messages reach scripts only, not the engine's own components (AudioSource.Play, ...).
+			foreach (Component c in components.Where(c => c is MonoBehaviour).ToList())
 			{
 				MethodInfo m = Reflect.Find(c.GetType(), methodName, value == null ? 0 : -1, value) ?? Reflect.Find(c.GetType(), methodName, 1);
 				if (m != null && !c.destroyed && (m.GetParameters().Length == 0 || Reflect.Accepts(m.GetParameters()[0].ParameterType, value)))
@@ -197,7 +198,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly)
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly)
 					{
 						yield return f;
 					}

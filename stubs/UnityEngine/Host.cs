@@ -338,7 +338,9 @@ namespace UnityEngine
 			TouchScreenKeyboard keyboard = TouchScreenKeyboard.current;
 			if (keyboard != null && !keyboard.done && !keyboard.wasCanceled)
 			{
+				// The script sees the typed text for a frame before Done, as on a phone.
 				keyboard.text = text;
+				Frame();
 				keyboard.done = true;
 			}
 		}
