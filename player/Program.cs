@@ -43,12 +43,13 @@ public static class Commands
 		string arg = a.Length > 1 ? a[1] : string.Empty;
 		string[] args = arg.Split(' ');
 		Func<int, float> num = i => float.Parse(args[i], CultureInfo.InvariantCulture);
-		GameObject target = a[0] == "tap" || a[0] == "hold" || a[0] == "drag" || (a[0] == "show" && arg != string.Empty) ? Host.Find(args[0]) : null;
-		if (target == null && a[0] != "show" && (a[0] == "tap" || a[0] == "hold" || a[0] == "drag"))
+		bool touch = a[0] == "tap" || a[0] == "hold" || a[0] == "drag";
+		GameObject target = touch || (a[0] == "show" && arg != string.Empty) ? Host.Find(args[0]) : null;
+		if (touch && target == null)
 		{
 			return "no object " + args[0] + "\n";
 		}
-		if (target != null && a[0] != "show" && !target.activeInHierarchy)
+		if (touch && !target.activeInHierarchy)
 		{
 			return args[0] + " is not active\n";
 		}
