@@ -12,6 +12,7 @@ public static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Host.realTime = true;
 		Scenes.Register();
 		Host.LoadScene("Loader");
 		Host.Frame();
@@ -71,7 +72,7 @@ public static class Commands
 				Vector2 from = ScreenPoint(target);
 				Host.TouchDown(0, from);
 				Host.Frame();
-				for (int i = 1; i <= 10; i++)
+				for (int i = 1; i < 10; i++)
 				{
 					Host.TouchMove(0, from + new Vector2(num(1), num(2)) * (i / 10f));
 					Host.Frame();
@@ -119,7 +120,7 @@ public static class Commands
 			var audio = g.GetComponent(typeof(AudioSource)) as AudioSource;
 			if (audio != null && audio.isPlaying)
 			{
-				s.Append("sound ").Append(Host.PathOf(g)).Append(": ").AppendLine(audio.clip == null ? "one shot" : audio.clip.name);
+				s.Append("sound ").Append(Host.PathOf(g)).Append(": ").AppendLine(audio.names);
 			}
 		}
 		GUILayout.labels.ForEach(l => s.Append("label ").AppendLine(l));
@@ -145,7 +146,7 @@ public static class Commands
 		}
 		if (g.audio != null)
 		{
-			s.Append("audio ").Append(g.audio.clip == null ? "no clip" : g.audio.clip.name).Append(g.audio.isPlaying ? " playing" : " stopped").Append(" volume ").AppendLine(g.audio.volume.ToString("F2"));
+			s.Append("audio ").Append(g.audio.names).Append(g.audio.isPlaying ? " playing" : " stopped").Append(" volume ").AppendLine(g.audio.volume.ToString("F2"));
 		}
 		if (g.animation != null)
 		{

@@ -152,7 +152,8 @@ public static class Scenes
 		hudCam.orthographicSize = 10;
 
 		var tr = Obj("Translate", null).AddComponent<Translate>();
-		tr.language = Language.en;
+		string language = Environment.GetEnvironmentVariable("GAME_LANGUAGE");
+		tr.language = language != null && Enum.IsDefined(typeof(Language), language) ? (Language)Enum.Parse(typeof(Language), language) : Language.en;
 		tr.texts = words.Select(w => new Translate_text { key_en_text = w.Key, fa_Text = w.Value[0], tr_Text = w.Value[1] }).ToArray();
 		tr.pics = new[] { new Translate_Pic { key = "media_title", en_pic = Tex("media_title_en"), fa_pic = Tex("media_title_fa"), tr_pic = Tex("media_title_tr") } };
 

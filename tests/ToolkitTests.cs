@@ -49,12 +49,7 @@ public class ToolkitTests
 			var list = Get<List_SGUI>(Scroll + "/List");
 			Transform rows = list.transform;
 			Assert.Equal(6, list.myBound.y);
-			Run("drag " + Scroll + " 0 100");
-			float y = rows.localPosition.y;
-			Assert.True(y > 0.3f);
-			Host.Wait(0.5f);
-			Assert.Equal(y, rows.localPosition.y);
-			// A fling: the finger lifts while still moving, and the list eases on.
+			// The finger stops before it lifts: the list stays where it was left.
 			Vector2 p = ScreenOf(Scroll);
 			Host.TouchDown(0, p);
 			for (int i = 1; i <= 4; i++)
@@ -63,8 +58,15 @@ public class ToolkitTests
 				Host.TouchMove(0, p + new Vector2(0, 30 * i));
 			}
 			Host.Frame();
-			Host.TouchUp(0, p + new Vector2(0, 150));
 			Host.Frame();
+			Host.TouchUp(0, p + new Vector2(0, 120));
+			Host.Frame();
+			float y = rows.localPosition.y;
+			Assert.True(y > 0.3f);
+			Host.Wait(0.5f);
+			Assert.Equal(y, rows.localPosition.y);
+			// A flick: the finger lifts while still moving, and the list eases on.
+			Run("drag " + Scroll + " 0 300");
 			y = rows.localPosition.y;
 			Host.Wait(0.3f);
 			Assert.True(rows.localPosition.y > y + 0.3f);

@@ -1,5 +1,6 @@
-// Stand-in for the program's online clip server (mainManager.urlServer): an in-memory HTTP server
-// on a loopback port answering the forms (p, p2, p3, p4) that the share and media pages post.
+// Stand-in for the program's online clip server (mainManager.urlServer): an HTTP server on a
+// loopback port answering the forms (p, p2, p3, p4) that the share and media pages post. Started
+// from the command line it keeps its users and clips in a file; made in a test, in memory only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,14 +23,29 @@ public class ClipServer
 	}
 
 	private readonly HttpListener listener = new HttpListener();
-	private readonly Dictionary<string, string> users = new Dictionary<string, string>();
-	private readonly List<Clip> clips = new List<Clip>();
+	private class Saved
+	{
+		public Dictionary<string, string> users;
+		public List<Clip> clips;
+	}
+
+	private static readonly JsonSerializerOptions withFields = new JsonSerializerOptions { IncludeFields = true };
+	private readonly string file;
+	private Dictionary<string, string> users = new Dictionary<string, string>();
+	private List<Clip> clips = new List<Clip>();
 	private readonly object gate = new object();
 
 	public string Url { get; }
 
-	public ClipServer(int port)
+	public ClipServer(int port, string file = null)
 	{
+		this.file = file;
+		if (file != null && File.Exists(file))
+		{
+			Saved saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(file), withFields);
+			users = saved.users;
+			clips = saved.clips;
+		}
 		if (port == 0)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -122,6 +138,10 @@ public class ClipServer
 					answer = "unknown request";
 					break;
 			}
+			if (file != null && status == 200 && (Field("p") == "Register" || Field("p") == "UploadClip" || Field("p") == "SetLike"))
+			{
+				File.WriteAllText(file, JsonSerializer.Serialize(new Saved { users = users, clips = clips }, withFields));
+			}
 		}
 		Console.WriteLine(ctx.Request.HttpMethod + " p=" + Field("p") + " p2=" + Field("p2") + " -> " + status);
 		byte[] bytes = Encoding.UTF8.GetBytes(answer);
@@ -139,7 +159,7 @@ public class ClipServer
 
 	public static void Main(string[] args)
 	{
-		var server = new ClipServer(args.Length > 0 ? int.Parse(args[0]) : 8642);
+		var server = new ClipServer(args.Length > 0 ? int.Parse(args[0]) : 8642, args.Length > 1 ? args[1] : "clipserver.json");
 		server.Start();
 		Console.WriteLine("Clip server at " + server.Url + " (Ctrl+C to stop)");
 		System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);

@@ -2,6 +2,7 @@
 // and the listener mixes the playing sources (plus a host tone) at 48 kHz for output and spectrum data.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -51,6 +52,9 @@ namespace UnityEngine
 
 		bool MainOn => playing && clip != null && (loop ? clip.length > 0 : Time.time - start < clip.length);
 		public bool isPlaying => MainOn || shots.Exists(s => Time.time - s.start < s.clip.length);
+
+		// The clips sounding now, the source's own and then its one shots; else the source's clip.
+		public string names => string.Join(", ", (MainOn ? new[] { clip } : new AudioClip[0]).Concat(shots.Where(s => Time.time - s.start < s.clip.length).Select(s => s.clip)).Select(c => c.name).DefaultIfEmpty(clip == null ? "no clip" : clip.name));
 
 		public float time
 		{

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -84,6 +85,13 @@ namespace UnityEngine
 		internal static string pendingScene;
 
 		public static bool quit;
+
+		// The start's frames follow the clock, one every 1/60 s; the tests' frames run at once.
+		public static bool realTime;
+
+		private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+
+		private static double nextFrame;
 
 		// Every Debug line of the run, for the tests; `echo` prints them as they come.
 		public static readonly List<string> log = new List<string>();
@@ -171,6 +179,15 @@ namespace UnityEngine
 		// destroys and a requested scene load.
 		public static void Frame()
 		{
+			if (realTime)
+			{
+				double ahead = nextFrame - clock.Elapsed.TotalSeconds;
+				if (ahead > 0)
+				{
+					Thread.Sleep(TimeSpan.FromSeconds(ahead));
+				}
+				nextFrame = Math.Max(nextFrame, clock.Elapsed.TotalSeconds) + 1.0 / 60.0;
+			}
 			Time.now += 1.0 / 60.0;
 			Input.BeginFrame();
 			foreach (Component c in components.ToList())

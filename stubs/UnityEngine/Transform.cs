@@ -1,5 +1,6 @@
 // Stand-in for the engine's Transform: the hierarchy and local/world position, rotation and scale.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -157,7 +158,7 @@ namespace UnityEngine
 			foreach (string part in name.Split('/'))
 			{
 				// "#n" stands for the n-th child, for clones that share a name.
-				current = part.StartsWith("#") ? current?.children[int.Parse(part.Substring(1))] : current?.children.Find(c => c.name == part);
+				current = part.StartsWith("#") ? current?.children.ElementAtOrDefault(int.Parse(part.Substring(1))) : current?.children.Find(c => c.name == part);
 			}
 			return current;
 		}
