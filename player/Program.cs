@@ -27,7 +27,7 @@ public static class Program
 
 public static class Commands
 {
-	private static Vector2 ScreenPoint(GameObject go)
+	public static Vector2 ScreenPoint(GameObject go)
 	{
 		Camera cam = Host.All().SelectMany(g => g.GetComponentsInChildren(typeof(TouchManager))).Cast<TouchManager>().First()._camera;
 		var box = (BoxCollider)go.GetComponent(typeof(BoxCollider));

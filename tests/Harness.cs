@@ -63,8 +63,7 @@ public static class Harness
 	// Where the object's collider shows on the touch camera's screen.
 	public static Vector2 ScreenOf(string path)
 	{
-		var box = Get<BoxCollider>(path);
-		return Get<Camera>("HUDCAM").WorldToScreenPoint(Go(path).transform.TransformPoint(box == null ? Vector3.zero : box.center));
+		return Commands.ScreenPoint(Go(path));
 	}
 
 	public static void Key(string key)

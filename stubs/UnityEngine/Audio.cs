@@ -51,10 +51,11 @@ namespace UnityEngine
 		[NonSerialized] readonly List<(AudioClip clip, float start)> shots = new List<(AudioClip, float)>();
 
 		bool MainOn => playing && clip != null && (loop ? clip.length > 0 : Time.time - start < clip.length);
-		public bool isPlaying => MainOn || shots.Exists(s => Time.time - s.start < s.clip.length);
+		IEnumerable<AudioClip> ShotsOn => shots.Where(s => Time.time - s.start < s.clip.length).Select(s => s.clip);
+		public bool isPlaying => MainOn || ShotsOn.Any();
 
 		// The clips sounding now, the source's own and then its one shots; else the source's clip.
-		public string names => string.Join(", ", (MainOn ? new[] { clip } : new AudioClip[0]).Concat(shots.Where(s => Time.time - s.start < s.clip.length).Select(s => s.clip)).Select(c => c.name).DefaultIfEmpty(clip == null ? "no clip" : clip.name));
+		public string names => string.Join(", ", (MainOn ? new[] { clip } : new AudioClip[0]).Concat(ShotsOn).Select(c => c.name).DefaultIfEmpty(clip == null ? "no clip" : clip.name));
 
 		public float time
 		{
