@@ -90,7 +90,7 @@ public class RecorderTests
 		Tap("GUI/OldRecorder/Rec_Play");
 		Assert.Equal("play_on", Tex("GUI/OldRecorder/Rec_Play"));
 		Assert.True(Go("GUI/OldRecorder/Timer").renderer.enabled);
-		Assert.EndsWith(":03", Text("GUI/OldRecorder/Timer"));
+		Assert.Equal("00:02", Text("GUI/OldRecorder/Timer"));
 		Assert.False(Seen(1.8f, () => Playing("Keyboard/Key_2-2/Key")));
 		Assert.True(Seen(0.5f, () => Playing("Keyboard/Key_2-2/Key")));
 		Assert.True(Seen(0.6f, () => Playing("Keyboard/Key_2-3/Key")));

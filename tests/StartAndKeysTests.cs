@@ -38,6 +38,8 @@ public class StartAndKeysTests
 		Assert.True(Playing(Key, "santoor_key1"));
 		Assert.NotEqual(Vector3.zero, Go("Keyboard/Key_1-1/Wire").transform.localEulerAngles);
 		Assert.True(Go("Keyboard/Key_1-1/Glow").renderer.enabled);
+		Tap("Keyboard/Key_1-2/Key");
+		Assert.True(Go(Key).audio.priority > Go("Keyboard/Key_1-2/Key").audio.priority); // the older note gives way first
 		Host.Wait(1.2f);
 		Assert.Equal(0, Go(Key + "/spin").transform.eulerAngles.z);
 		Assert.Equal(Color.white, Colour(Key + "/spin"));

@@ -109,6 +109,16 @@ public class ToolkitTests
 		Host.TouchUp(0, p);
 		Host.Frame();
 		Assert.False(touch.isDown1);
+		Host.TouchDown(0, p);
+		Host.Frame();
+		Host.TouchUp(0, ScreenOf("GUI/Widgets/Option/A"));
+		Host.Frame();
+		Assert.False(touch.isDown1);
+		touch.multiTouch = true;
+		Host.TouchDown(0, ScreenOf("GUI/Widgets/Option/A"));
+		Host.TouchDown(1, p);
+		Host.Frame();
+		Assert.True(touch.isDown1);
 		mainManager.P.guiRoot.SetChildDataWithTagBroadcast("NUMBER", 7);
 		Assert.Equal("digit7", Get<MeshFilter>("GUI/Widgets/Number").mesh.name);
 		Assert.Equal("digit7", Tex("GUI/Widgets/Number"));
@@ -129,5 +139,7 @@ public class ToolkitTests
 		Type("GUI/Popup/ClipName/Field", "abcdefghijklmnopqrstuvwxyz");
 		Assert.Equal("abcdefghijklmnopqrstu", Text("GUI/Popup/ClipName/Field"));
 		Assert.Equal("abcdefghijklmnopqrstu", PopupMenu.P._textVal);
+		Tap("GUI/Popup/ClipName/Field");
+		Assert.Equal("abcdefghijklmnopqrstu", Text("GUI/Popup/ClipName/Field"));
 	}
 }

@@ -8,8 +8,8 @@ public class Animation_SGUI : SGUIBase
 	
 	public override void Play(string str)
 	{
-		// The flag is reversed: true plays at once, false cross-fades over 3.5 seconds.
-		if (crossFade)
+		// The flag cross-fades over 3.5 seconds; without it the clip plays at once.
+		if (!crossFade)
 		{
 			animation.Play(str);
 		}

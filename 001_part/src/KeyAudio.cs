@@ -80,7 +80,7 @@ public class KeyAudio : MonoBehaviour
 			{
 				// Priority grows with playback progress, so older notes are dropped first when
 				// voices run out, e.g. halfway gives about 127.
-				base.audio.priority = (int)(255f - base.audio.time / clip.length * 255f);
+				base.audio.priority = (int)(base.audio.time / clip.length * 255f);
 				base.audio.volume = vol;
 			}
 		}
@@ -90,7 +90,7 @@ public class KeyAudio : MonoBehaviour
 			{
 				return;
 			}
-			base.audio.priority = (int)(255f - base.audio.time / clip.length * 255f);
+			base.audio.priority = (int)(base.audio.time / clip.length * 255f);
 			base.audio.volume = 1f;
 		}
 	}

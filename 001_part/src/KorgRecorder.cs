@@ -435,6 +435,7 @@ public class KorgRecorder : MonoBehaviour
             }
             catch (System.Exception)
             {
+                recRootGUI.SetChildDataWithTagBroadcast("SHARE_STATE", 0);
                 wait.SetActive(false);
                 MessageLog.P.Show(0);
                 yield break;
@@ -475,6 +476,7 @@ public class KorgRecorder : MonoBehaviour
         }
         catch (System.Exception)
         {
+            recRootGUI.SetChildDataWithTagBroadcast("SHARE_STATE", 0);
             wait.SetActive(false);
             MessageLog.P.Show(0);
             yield break;

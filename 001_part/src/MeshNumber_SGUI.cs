@@ -28,6 +28,7 @@ public class MeshNumber_SGUI : SGUIBase
 	public override void SetData(object obj)
 	{
 		int i = (int) obj;
+		number = i;
 		
 		meshFilter.mesh = mesh[i];
 		meshFilter.renderer.material.mainTexture = textures[i];

@@ -60,9 +60,9 @@ public class Recorder : UnityEngine.MonoBehaviour
 						BroadcastMessage("CallWithMessageName", lastRecord[i].idKey, UnityEngine.SendMessageOptions.DontRequireReceiver);
 					}
 			
-			// Shows time remaining. For 75 s left, minutes give -(-75)/60 = 1.25, formatted "01",
+			// Shows time remaining. For 75 s left, minutes give (int)(75/60) = 1, formatted "01",
 			// and seconds 75 % 60 = 15.
-			recordTimer.text = (-(lastRecordTime-currentTime)/60).ToString("00")+":"+((lastRecordTime-currentTime)%60).ToString("00");
+			recordTimer.text = ((int)((lastRecordTime-currentTime)/60)).ToString("00")+":"+((int)((lastRecordTime-currentTime)%60)).ToString("00");
 		   
 			// Playback ends by pausing once the clock passes the length captured when recording
 			// stopped.

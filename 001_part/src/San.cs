@@ -339,6 +339,7 @@ public		class Record_event
 						try	{
 								www = new WWW(mainManager.P.urlServer, frm);
 						} catch (Exception ) {
+								recRootGUI.SetChildDataWithTagBroadcast("SHARE_STATE", 0);
 								wait.SetActive(false);
 								MessageLog.P.Show(0);
 								yield break;
@@ -363,6 +364,7 @@ public		class Record_event
 				try	{
 						www = new WWW(mainManager.P.urlServer, frm);
 				} catch (Exception ) {
+						recRootGUI.SetChildDataWithTagBroadcast("SHARE_STATE", 0);
 						wait.SetActive(false);
 						MessageLog.P.Show(0);
 						yield break;

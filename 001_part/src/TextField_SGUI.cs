@@ -78,8 +78,11 @@ public class TextField_SGUI : SGUIBase
 	public virtual void C_TouchDown(int i)
 	{
 		lastIdTouch = i;
-		// The label is blanked on touch down so the press shows at once.
-		_textMesh.text = string.Empty;
+		// The placeholder is blanked on touch down so the press shows at once.
+		if (_textMesh.text == defText)
+		{
+			_textMesh.text = string.Empty;
+		}
 	}
 
 	public virtual void C_TouchUp(int i)

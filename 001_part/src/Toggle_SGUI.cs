@@ -28,7 +28,10 @@ public class Toggle_SGUI : SGUIBase
 		// Mathf.Repeat wraps the next value, e.g. count 3 gives 0, 1, 2, 0; count must be above
 		// zero.
 		SetData(Mathf.Repeat(i + 1, count));
-		indexer.SetData(i);
+		if (indexer != null)
+		{
+			indexer.SetData(i);
+		}
 	}
 
 	public override void SetData(object obj)

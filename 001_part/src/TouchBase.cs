@@ -49,8 +49,7 @@ public class TouchBase : MonoBehaviour
 			// Only the first touch counts unless multiTouch is set.
 			if (touch.phase == TouchPhase.Began && (i == 0 || multiTouch))
 			{
-				// The hit test uses the mouse position, not the touch's own position.
-				ray = _camera.ScreenPointToRay(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+				ray = _camera.ScreenPointToRay(new Vector2(touch.position.x, touch.position.y));
 				if (Physics.Raycast(ray, out hitInfo, 40f, _layers) && hitInfo.transform == transform && !isDown1)
 				{
 					currentID = 0;
@@ -63,8 +62,8 @@ public class TouchBase : MonoBehaviour
 			{
 				continue;
 			}
-			ray = _camera.ScreenPointToRay(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
-			if (Physics.Raycast(ray, out hitInfo, 40f, _layers))
+			ray = _camera.ScreenPointToRay(new Vector2(touch.position.x, touch.position.y));
+			if (Physics.Raycast(ray, out hitInfo, 40f, _layers) && hitInfo.transform == transform)
 			{
 				// isHited is reset each touch, so it does not carry across touches.
 				if (hitInfo.transform == transform && isDown1)

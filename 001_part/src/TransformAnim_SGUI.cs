@@ -21,7 +21,7 @@ public class TransformAnim_SGUI : SGUIBase
 		// The current local position overrides state[0] as the first target, so nothing jumps on
 		// start; state must hold at least one entry.
 		target = (target2 = state[0]);
-		target = transform.localPosition;
+		target = (target2 = transform.localPosition);
 	}
 
 	public virtual void Update()

@@ -20,7 +20,7 @@ public class head : MonoBehaviour
 	public void Update()
 	{
 		offset.x = Input.acceleration.y * 7f;
-		offset.z = Input.acceleration.x * 7f;
+		offset.y = Input.acceleration.x * 7f;
 		offset.x = Mathf.Clamp(offset.x, -3f, 3f);
 		offset.y = Mathf.Clamp(offset.y, -3f, 3f);
 		offsetS.x = Mathf.LerpAngle(offsetS.x, offset.x + Mathf.Sin(Time.time * 0.678f) * idleWeight, Time.deltaTime * 12f);
