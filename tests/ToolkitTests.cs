@@ -119,6 +119,9 @@ public class ToolkitTests
 		Host.TouchDown(1, p);
 		Host.Frame();
 		Assert.True(touch.isDown1);
+		Host.TouchUp(0, ScreenOf("GUI/Widgets/Option/A"));
+		Host.TouchUp(1, p);
+		Host.Frame();
 		mainManager.P.guiRoot.SetChildDataWithTagBroadcast("NUMBER", 7);
 		Assert.Equal("digit7", Get<MeshFilter>("GUI/Widgets/Number").mesh.name);
 		Assert.Equal("digit7", Tex("GUI/Widgets/Number"));

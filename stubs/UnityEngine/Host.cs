@@ -190,6 +190,8 @@ namespace UnityEngine
 			}
 			Time.now += 1.0 / 60.0;
 			Input.BeginFrame();
+			// Coroutines started during this frame first resume in the next.
+			List<Coroutine> resuming = coroutines.ToList();
 			foreach (Component c in components.ToList())
 			{
 				if (Live(c) && !c.started)
@@ -208,7 +210,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (Coroutine co in coroutines.ToList())
+			foreach (Coroutine co in resuming)
 			{
 				if (!co.finished && Ready(co))
 				{
