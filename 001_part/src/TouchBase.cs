@@ -49,7 +49,6 @@ public class TouchBase : MonoBehaviour
 			// Only the first touch counts unless multiTouch is set.
 			if (touch.phase == TouchPhase.Began && (i == 0 || multiTouch))
 			{
-				ray = _camera.ScreenPointToRay(new Vector2(touch.position.x, touch.position.y));
 				if (Physics.Raycast(ray, out hitInfo, 40f, _layers) && hitInfo.transform == transform && !isDown1)
 				{
 					currentID = 0;
@@ -62,11 +61,10 @@ public class TouchBase : MonoBehaviour
 			{
 				continue;
 			}
-			ray = _camera.ScreenPointToRay(new Vector2(touch.position.x, touch.position.y));
 			if (Physics.Raycast(ray, out hitInfo, 40f, _layers) && hitInfo.transform == transform)
 			{
 				// isHited is reset each touch, so it does not carry across touches.
-				if (hitInfo.transform == transform && isDown1)
+				if (isDown1)
 				{
 					currentID = -1;
 					isDown1 = false;
